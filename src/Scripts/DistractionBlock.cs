@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DistractionBlock : Block 
+{
+	void Start()
+	{
+		initialize(true);
+	}
+	
+	void Update () 
+	{
+		move ();
+	}
+}
