@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays Block Fall through the player's scenes, as a person does: reads the screen and clicks.
+public abstract class Play
+{
+	protected readonly StringWriter output = new StringWriter();
+
+	protected Play()
+	{
+		start(1080, 1920);
+	}
+
+	protected void start(int width, int height)
+	{
+		Scenes.Start(width, height, output);
+	}
+
+	protected void run(params string[] lines)
+	{
+		foreach(string line in lines) Scenes.Run(line);
+	}
+
+	protected int mark()
+	{
+		return output.GetStringBuilder().Length;
+	}
+
+	// What the game printed since the mark.
+	protected string since(int mark)
+	{
+		return output.ToString().Substring(mark);
+	}
+
+	protected string printed(params string[] lines)
+	{
+		int from = mark();
+		run(lines);
+		return since(from);
+	}
+
+	protected bool shows(string text)
+	{
+		return Engine.Drawn.Any(d => d.text == text);
+	}
+
+	protected Drawn drawn(string text)
+	{
+		return Engine.Drawn.Single(d => d.text == text);
+	}
+
+	protected void click(Vector2 point)
+	{
+		run(FormattableString.Invariant($"click {point.x} {point.y}"));
+	}
+
+	protected void tap(string text)
+	{
+		click(drawn(text).rect.center);
+	}
+
+	protected void tap(GameObject o)
+	{
+		click(Scenes.onScreen(o.transform.position));
+	}
+
+	protected static GameObject[] tagged(string tag)
+	{
+		return GameObject.FindGameObjectsWithTag(tag);
+	}
+
+	protected static bool onScreen(GameObject o)
+	{
+		Vector2 p = Scenes.onScreen(o.transform.position);
+		return p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height;
+	}
+
+	protected static Spawn game { get { return (Spawn)UnityEngine.Object.FindObjectOfType(typeof(Spawn)); } }
+
+	protected void toMode(string name)
+	{
+		run("wait 6");
+		tap("Play");
+		while(!shows(name)) tap(">");
+		tap(name);
+	}
+
+	// Waits a frame at a time until the condition holds, failing after the given game time.
+	protected void until(Func<bool> condition, float seconds = 60)
+	{
+		for(int frames = (int)(seconds * 50); !condition(); frames--)
+		{
+			Assert.True(frames > 0, "waited " + seconds + " s");
+			run("wait 0.02");
+		}
+	}
+}
