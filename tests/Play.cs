@@ -19,6 +19,7 @@ public abstract class Play
 	protected void start(int width, int height)
 	{
 		Scenes.Start(width, height, output);
+		UnityEngine.Random.seed = 1;
 	}
 
 	protected void run(params string[] lines)

@@ -213,7 +213,7 @@ public class TargetMode : Spawn {
 			if (frozen) 
 			{
 				frozen = false;
-				GameObject[] blocks = GameObject.FindGameObjectsWithTag ("Block");
+				GameObject[] blocks = GameObject.FindGameObjectsWithTag ("Target");
 				foreach (GameObject b in blocks)			
 				{				
 					b.GetComponent<Block> ().setActive (true);			
