@@ -235,9 +235,7 @@ public class GameTests : Play
 		run("wait 0.1");
 		Assert.True(y(block) > at && game.getScore() > score);
 		tap("pause");
-		int from = mark();
-		tap("Quit");
-		Assert.Contains("loaded Main Menu", since(from));
+		Assert.Contains("loaded Main Menu", printed("Quit"));
 	}
 
 	[Fact]
@@ -256,9 +254,7 @@ public class GameTests : Play
 		Color[] blink = Enumerable.Range(0, 60).Select(i => { run("wait 0.02"); return drawn("New High Score!").color; }).Distinct().ToArray();
 		Assert.Equal(new[] { Color.white, Color.red }, blink.OrderBy(c => c.g).Reverse());
 		Assert.Equal(new[] { 100000, score, 200 }, new[] { MainMenu.classicScore1, MainMenu.classicScore2, MainMenu.classicScore3 }.Select(PlayerPrefs.GetInt));
-		int from = mark();
-		tap("Play Again");
-		Assert.Contains("loaded Classic", since(from));
+		Assert.Contains("loaded Classic", printed("Play Again"));
 		PlayerPrefs.SetInt(MainMenu.classicScore2, 99999);
 		until(() => !game.isRunning());
 		int second = game.getScore();

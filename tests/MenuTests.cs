@@ -71,9 +71,7 @@ public class MenuTests : Play
 		Assert.True(shows("Play"));
 		tap("Play");
 		tap(">");
-		int from = mark();
-		tap("Reverse");
-		Assert.Contains("loaded Reverse", since(from));
+		Assert.Contains("loaded Reverse", printed("Reverse"));
 	}
 
 	[Fact]
@@ -128,9 +126,7 @@ public class MenuTests : Play
 		tap(">");
 		tap(">");
 		Assert.True(shows("Music\nby RFGB"));
-		int from = mark();
-		tap("Check out his music");
-		Assert.Contains("open https://music.example/videos", since(from));
+		Assert.Contains("open https://music.example/videos", printed("Check out his music"));
 		tap(">");
 		Assert.True(shows("Check out his music") && !shows(">"));
 		tap("Back");
@@ -145,13 +141,7 @@ public class MenuTests : Play
 		Assert.Contains("stop " + first, next);
 		Assert.Matches("play song\\d", next);
 		Assert.DoesNotContain("play " + first, next);
-		int from = mark();
-		tap("Play");
-		tap("Classic");
-		run("wait 0.1");
-		tap("pause");
-		tap("Quit");
-		Assert.Matches("loaded Classic\nloaded Main Menu\n$", since(from));
+		Assert.Matches("loaded Classic\nloaded Main Menu\n$", printed("Play", "Classic", "wait 0.1", "pause", "Quit"));
 		Assert.Single(Engine.Objects, o => o.GetComponent<Music>() != null);
 	}
 }

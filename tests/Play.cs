@@ -27,22 +27,16 @@ public abstract class Play
 		foreach(string line in lines) Scenes.Run(line);
 	}
 
-	protected int mark()
-	{
-		return output.GetStringBuilder().Length;
-	}
-
-	// What the game printed since the mark.
-	protected string since(int mark)
-	{
-		return output.ToString().Substring(mark);
-	}
-
+	// What the game printed while the lines ran; a line that is the text of a button taps it.
 	protected string printed(params string[] lines)
 	{
-		int from = mark();
-		run(lines);
-		return since(from);
+		int from = output.GetStringBuilder().Length;
+		foreach(string line in lines)
+		{
+			if(shows(line)) tap(line);
+			else run(line);
+		}
+		return output.ToString().Substring(from);
 	}
 
 	protected bool shows(string text)
