@@ -9,6 +9,6 @@ if(args.Length > 0)
 	width = int.Parse(size[0]);
 	height = int.Parse(size[1]);
 }
-Scenes.Start(width, height, Console.Out);
+Scenes.start(width, height, Console.Out);
 string line;
-while((line = Console.ReadLine()) != null) Scenes.Run(line);
+while((line = Console.ReadLine()) != null) Scenes.run(line);

@@ -11,10 +11,10 @@ public static class Scenes
 	static TextWriter output;
 	static readonly float[] columns = { -2, -1, 0, 1, 2 };
 
-	public static void Start(int width, int height, TextWriter writer)
+	public static void start(int width, int height, TextWriter writer)
 	{
 		output = writer;
-		Engine.Report = output.WriteLine;
+		Engine.report = output.WriteLine;
 		Engine.Start(width, height,
 			("Intro", intro),
 			("Main Menu", mainMenu),
@@ -25,7 +25,7 @@ public static class Scenes
 			("Tiny Tim", tinyTim));
 	}
 
-	public static void Run(string line)
+	public static void run(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if(words.Length == 3 && words[0] == "click") Engine.Click(number(words[1]), number(words[2]));
@@ -64,15 +64,15 @@ public static class Scenes
 
 	static void screen()
 	{
-		output.WriteLine("scene " + Engine.Scene);
+		output.WriteLine("scene " + Engine.scene);
 		Rect r = Camera.main.rect;
 		output.WriteLine("camera rect " + show(r.x) + " " + show(r.y) + " " + show(r.width) + " " + show(r.height));
-		foreach(Drawn d in Engine.Drawn)
+		foreach(Drawn d in Engine.drawn)
 		{
 			output.WriteLine(d.kind + " " + show(d.rect.x) + " " + show(d.rect.y) + " " + show(d.rect.width) + " " + show(d.rect.height)
 				+ " \"" + d.text.Replace("\n", "\\n") + "\" size " + d.fontSize + (d.kind == "Label" ? " " + colour(d.color) : ""));
 		}
-		foreach(GameObject o in Engine.Objects)
+		foreach(GameObject o in Engine.objects)
 		{
 			GUIText text = o.GetComponent<GUIText>();
 			GUITexture texture = o.GetComponent<GUITexture>();

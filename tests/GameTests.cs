@@ -16,12 +16,12 @@ public class GameTests : Play
 
 	static int hearts()
 	{
-		return Engine.Objects.Count(o => o.name == "Heart(Clone)");
+		return Engine.objects.Count(o => o.name == "Heart(Clone)");
 	}
 
 	static int explosions()
 	{
-		return Engine.Objects.Count(o => o.name == "Explosion(Clone)");
+		return Engine.objects.Count(o => o.name == "Explosion(Clone)");
 	}
 
 	// On the screen, and what a click there would select.
@@ -123,7 +123,7 @@ public class GameTests : Play
 		GameObject block = next("Block");
 		float bottom = y(block);
 		run("wait 0.2");
-		Assert.True(y(block) < bottom);
+		Assert.True(y(block) < bottom && game.getScore() > 0);
 		until(() => { if(block != null) bottom = y(block); return block == null; });
 		Assert.True(bottom < 0);
 		Assert.Equal(2, game.getHealth());
@@ -201,9 +201,9 @@ public class GameTests : Play
 	{
 		toMode("Tiny Tim");
 		run("wait 0.1");
-		GameObject tim = Engine.Objects.Single(o => o.name == "Tim");
+		GameObject tim = Engine.objects.Single(o => o.name == "Tim");
 		Vector2 at = Scenes.onScreen(tim.transform.position);
-		Assert.True(at.y > 1800);
+		Assert.True(at.y > 1800 && game.getScore() > 0);
 		click(new Vector2(at.x + 300, at.y));
 		Assert.Equal(at.x + 96, Scenes.onScreen(tim.transform.position).x, 1);
 		click(new Vector2(at.x - 300, at.y));
@@ -217,6 +217,46 @@ public class GameTests : Play
 		until(() => tim == null);
 		Assert.False(game.isRunning());
 		Assert.True(shows("Play Again"));
+	}
+
+	[Fact]
+	public void TimTakesTheHeartsAndStarsThatTouchHim()
+	{
+		toMode("Tiny Tim");
+		run("wait 0.1");
+		Transform tim = Engine.objects.Single(o => o.name == "Tim").transform;
+		float[] spots = Enumerable.Range(-5, 11).Select(i => i / 2f).ToArray();
+		bool heart = false, star = false;
+		// Keeps Tim out from under the blocks about to reach him and under the first heart or star.
+		for(int frames = 0; !heart || !star; frames++)
+		{
+			Assert.True(frames < 10000 && game.isRunning());
+			GameObject prize = tagged("Life").Concat(tagged("Star")).FirstOrDefault();
+			float[] blocks = tagged("Block").Select(b => b.transform.position).Where(p => p.y > tim.position.y - 1.5f && p.y < tim.position.y + 3).Select(p => p.x).ToArray();
+			float wanted = prize == null ? tim.position.x : prize.transform.position.x;
+			float goal = spots.OrderBy(x => blocks.Any(b => System.Math.Abs(x - b) < 1.5)).ThenBy(x => System.Math.Abs(x - wanted)).First();
+			int health = game.getHealth();
+			GameObject[] before = tagged("Block");
+			if(System.Math.Abs(goal - tim.position.x) > 0.1) click(new Vector2(goal > tim.position.x ? Screen.width - 1 : 1, 1800));
+			else run("wait 0.02");
+			if(prize != null || (object)prize == null || prize.transform.position.y < -6) continue;
+			if(prize.tag == "Life")
+			{
+				Assert.Equal(health + 1, game.getHealth());
+				Assert.Equal(game.getHealth(), hearts());
+				heart = true;
+			}
+			else if(colour(prize) == Color.blue)
+			{
+				Assert.DoesNotContain(before, b => b.GetComponent<Block>().isActive());
+				star = true;
+			}
+			else
+			{
+				Assert.DoesNotContain(before, b => b != null);
+				star = true;
+			}
+		}
 	}
 
 	[Fact]

@@ -36,7 +36,7 @@ public class MenuTests : Play
 		Assert.True(shows("Tap t"));
 		tap("Tap t");
 		tap("Tap them before they land.");
-		Assert.Empty(Engine.Drawn);
+		Assert.Empty(Engine.drawn);
 	}
 
 	[Fact]
@@ -142,6 +142,6 @@ public class MenuTests : Play
 		Assert.Matches("play song\\d", next);
 		Assert.DoesNotContain("play " + first, next);
 		Assert.Matches("loaded Classic\nloaded Main Menu\n$", printed("Play", "Classic", "wait 0.1", "pause", "Quit"));
-		Assert.Single(Engine.Objects, o => o.GetComponent<Music>() != null);
+		Assert.Single(Engine.objects, o => o.GetComponent<Music>() != null);
 	}
 }

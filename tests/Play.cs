@@ -18,13 +18,13 @@ public abstract class Play
 
 	protected void start(int width, int height)
 	{
-		Scenes.Start(width, height, output);
+		Scenes.start(width, height, output);
 		UnityEngine.Random.seed = 1;
 	}
 
 	protected void run(params string[] lines)
 	{
-		foreach(string line in lines) Scenes.Run(line);
+		foreach(string line in lines) Scenes.run(line);
 	}
 
 	// What the game printed while the lines ran; a line that is the text of a button taps it.
@@ -41,12 +41,12 @@ public abstract class Play
 
 	protected bool shows(string text)
 	{
-		return Engine.Drawn.Any(d => d.text == text);
+		return Engine.drawn.Any(d => d.text == text);
 	}
 
 	protected Drawn drawn(string text)
 	{
-		return Engine.Drawn.Single(d => d.text == text);
+		return Engine.drawn.Single(d => d.text == text);
 	}
 
 	protected void click(Vector2 point)

@@ -111,12 +111,12 @@ namespace UnityEngine
 		public void Play()
 		{
 			playing = true;
-			Engine.Report("play " + clip.name);
+			Engine.report("play " + clip.name);
 		}
 
 		public void Stop()
 		{
-			if(playing) Engine.Report("stop " + clip.name);
+			if(playing) Engine.report("stop " + clip.name);
 			playing = false;
 		}
 	}

@@ -26,7 +26,7 @@ namespace UnityEngine
 			public float resumeAt;
 		}
 
-		internal static readonly List<GameObject> objects = new List<GameObject>();
+		internal static readonly List<GameObject> live = new List<GameObject>();
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
@@ -37,15 +37,15 @@ namespace UnityEngine
 		internal static Vector2 clickPoint;
 		internal static List<Drawn> drawing = new List<Drawn>();
 
-		public static List<Drawn> Drawn { get; private set; } = new List<Drawn>();
-		public static Action<string> Report = s => { };
-		public static IEnumerable<GameObject> Objects { get { return objects; } }
-		public static string Scene { get { return scenes[Application.loadedLevel].name; } }
+		public static List<Drawn> drawn { get; private set; } = new List<Drawn>();
+		public static Action<string> report = s => { };
+		public static IEnumerable<GameObject> objects { get { return live; } }
+		public static string scene { get { return scenes[Application.loadedLevel].name; } }
 
 		// Starts a new run of the game: a fresh screen, clock and PlayerPrefs, then scene 0.
 		public static void Start(int width, int height, params (string name, Action build)[] sceneList)
 		{
-			foreach(GameObject o in objects.ToArray()) Object.Destroy(o);
+			foreach(GameObject o in live.ToArray()) Object.Destroy(o);
 			routines.Clear();
 			touching.Clear();
 			PlayerPrefs.values.Clear();
@@ -62,7 +62,7 @@ namespace UnityEngine
 		public static GameObject Prefab(string name)
 		{
 			GameObject prefab = new GameObject(name) { live = false };
-			objects.Remove(prefab);
+			live.Remove(prefab);
 			return prefab;
 		}
 
@@ -74,17 +74,17 @@ namespace UnityEngine
 		static void load(int index)
 		{
 			pendingLevel = -1;
-			foreach(GameObject o in objects.ToArray())
+			foreach(GameObject o in live.ToArray())
 			{
 				if(!o.kept) Object.Destroy(o);
 			}
 			Application.loadedLevel = index;
-			Drawn = new List<Drawn>();
+			drawn = new List<Drawn>();
 			loading = true;
 			scenes[index].build();
 			loading = false;
 			foreach(MonoBehaviour b in behaviours()) awake(b);
-			Report("loaded " + scenes[index].name);
+			report("loaded " + scenes[index].name);
 		}
 
 		internal static void awake(Component component)
@@ -128,14 +128,14 @@ namespace UnityEngine
 				each("OnGUI");
 				clicked = false;
 			}
-			Drawn = drawing;
+			drawn = drawing;
 			Time.frames++;
 			if(pendingLevel >= 0) load(pendingLevel);
 		}
 
 		static MonoBehaviour[] behaviours()
 		{
-			return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+			return live.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
 		}
 
 		static void each(string message)
@@ -183,7 +183,7 @@ namespace UnityEngine
 
 		internal static BoxCollider2D[] colliders()
 		{
-			return objects.SelectMany(o => o.components.OfType<BoxCollider2D>()).ToArray();
+			return live.SelectMany(o => o.components.OfType<BoxCollider2D>()).ToArray();
 		}
 
 		internal static bool holds(BoxCollider2D box, Vector2 point, Vector2 grow)
@@ -195,7 +195,7 @@ namespace UnityEngine
 
 		static void physics()
 		{
-			foreach(GameObject o in objects.ToArray())
+			foreach(GameObject o in live.ToArray())
 			{
 				Rigidbody2D body = o.GetComponent<Rigidbody2D>();
 				if(body != null) o.transform.position = o.transform.position + (Vector3)body.velocity * Time.deltaTime;

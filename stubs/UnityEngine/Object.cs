@@ -55,7 +55,7 @@ namespace UnityEngine
 		{
 			if(obj is GameObject gameObject)
 			{
-				Engine.objects.Remove(gameObject);
+				Engine.live.Remove(gameObject);
 				foreach(Component c in gameObject.components) c.destroyed = true;
 				gameObject.destroyed = true;
 			}
@@ -73,7 +73,7 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			return Engine.objects.SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
+			return Engine.live.SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
@@ -99,7 +99,7 @@ namespace UnityEngine
 			this.name = name;
 			transform = new Transform { gameObject = this };
 			components.Add(transform);
-			Engine.objects.Add(this);
+			Engine.live.Add(this);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -120,7 +120,7 @@ namespace UnityEngine
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
-			return Engine.objects.Where(o => o.tag == tag).ToArray();
+			return Engine.live.Where(o => o.tag == tag).ToArray();
 		}
 	}
 

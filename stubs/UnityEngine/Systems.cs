@@ -189,7 +189,7 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
-			Engine.Report("open " + url);
+			Engine.report("open " + url);
 		}
 	}
 
