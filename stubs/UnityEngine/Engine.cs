@@ -61,7 +61,7 @@ namespace UnityEngine
 		// A GameObject kept out of the scene, for the scene's scripts to instantiate.
 		public static GameObject Prefab(string name)
 		{
-			GameObject prefab = new GameObject(name) { live = false };
+			GameObject prefab = new GameObject(name) { inScene = false };
 			live.Remove(prefab);
 			return prefab;
 		}

@@ -90,7 +90,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool live = true, kept;
+		internal bool inScene = true, kept;
 		public string tag = "Untagged";
 		public Transform transform { get; }
 
@@ -114,7 +114,7 @@ namespace UnityEngine
 		{
 			T component = new T { gameObject = this };
 			components.Add(component);
-			if(live) Engine.awake(component);
+			if(inScene) Engine.awake(component);
 			return component;
 		}
 
