@@ -18,8 +18,8 @@ public static class Scenes
 		Engine.Start(width, height,
 			("Intro", intro),
 			("Main Menu", mainMenu),
-			("Classic", () => game<ClassicMode, Selector>(row(7))),
-			("Reverse", () => game<ReverseMode, Selector>(row(-7))),
+			("Classic", () => game<ClassicMode, Selector>(row(7), explosion())),
+			("Reverse", () => game<ReverseMode, Selector>(row(-7), explosion())),
 			("Escort", escort),
 			("Target", target),
 			("Tiny Tim", tinyTim));
@@ -199,11 +199,10 @@ public static class Scenes
 	}
 
 	// The object "Game" with the mode, its health, score screen, pause menu and selector.
-	static T game<T, S>(Vector2[] spawns) where T : Spawn, new() where S : Component, new()
+	static T game<T, S>(Vector2[] spawns, GameObject boom) where T : Spawn, new() where S : Component, new()
 	{
 		common();
 		walls();
-		GameObject boom = explosion();
 		GameObject star = block<Block>("Star", "Star", "star", boom);
 		star.AddComponent<Star>();
 		GameObject heart = Engine.Prefab("Heart");
@@ -226,8 +225,9 @@ public static class Scenes
 
 	static void escort()
 	{
-		EscortMode mode = game<EscortMode, Selector>(row(7));
-		GameObject escort = block<EscortBlock>("Escort", "Escort", "block", mode.objects[0].GetComponent<Block>().explosionParticle);
+		GameObject boom = explosion();
+		EscortMode mode = game<EscortMode, Selector>(row(7), boom);
+		GameObject escort = block<EscortBlock>("Escort", "Escort", "block", boom);
 		mode.objects = mode.objects.Append(escort).ToArray();
 		mode.escortSpawns = new[] { make("Escort Spawn", 6, 0), make("Escort Spawn", -6, 0) };
 	}
@@ -235,19 +235,21 @@ public static class Scenes
 	static void target()
 	{
 		Vector2[] sides = { new Vector2(-6, 2), new Vector2(-6, -2), new Vector2(6, 2), new Vector2(6, -2) };
-		TargetMode mode = game<TargetMode, Selector>(row(7).Concat(row(-7)).Concat(sides).ToArray());
-		mode.objects[0] = block<DistractionBlock>("Distraction", "Block", "block", mode.objects[0].GetComponent<Block>().explosionParticle);
+		GameObject boom = explosion();
+		TargetMode mode = game<TargetMode, Selector>(row(7).Concat(row(-7)).Concat(sides).ToArray(), boom);
+		mode.objects[0] = block<DistractionBlock>("Distraction", "Block", "block", boom);
 		mode.targetSprite = asset<Sprite>("target");
 		mode.defaultSprite = mode.objects[0].GetComponent<SpriteRenderer>().sprite;
 	}
 
 	static void tinyTim()
 	{
-		TinyTimMode mode = game<TinyTimMode, TinyTimSelector>(row(7));
+		GameObject boom = explosion();
+		game<TinyTimMode, TinyTimSelector>(row(7), boom);
 		GameObject tim = make("Tim", 0, 0);
 		tim.AddComponent<SpriteRenderer>().sprite = asset<Sprite>("tim");
 		tim.AddComponent<Animator>();
 		tim.AddComponent<BoxCollider2D>();
-		tim.AddComponent<TinyBlockTim>().deathParticles = mode.objects[0].GetComponent<Block>().explosionParticle;
+		tim.AddComponent<TinyBlockTim>().deathParticles = boom;
 	}
 }

@@ -2,6 +2,7 @@
 // or heard: sprites, textures and clips are names, and sounds are reported for the player to print.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -53,14 +54,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get
-			{
-				foreach(GameObject o in GameObject.FindGameObjectsWithTag("MainCamera"))
-				{
-					if(o.GetComponent<Camera>() != null) return o.GetComponent<Camera>();
-				}
-				return null;
-			}
+			get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)

@@ -186,11 +186,19 @@ namespace UnityEngine
 			return live.SelectMany(o => o.components.OfType<BoxCollider2D>()).ToArray();
 		}
 
+		// The box's size in the world: its size times the transform's scale.
+		static Vector2 extent(BoxCollider2D box)
+		{
+			Vector3 scale = box.transform.localScale;
+			return new Vector2(box.size.x * Math.Abs(scale.x), box.size.y * Math.Abs(scale.y));
+		}
+
+		// Whether the box, grown by the given size, holds the point.
 		internal static bool holds(BoxCollider2D box, Vector2 point, Vector2 grow)
 		{
-			Vector3 p = box.transform.position, scale = box.transform.localScale;
-			return Math.Abs(point.x - p.x) < (box.size.x * Math.Abs(scale.x) + grow.x) / 2
-				&& Math.Abs(point.y - p.y) < (box.size.y * Math.Abs(scale.y) + grow.y) / 2;
+			Vector3 p = box.transform.position;
+			Vector2 size = extent(box);
+			return Math.Abs(point.x - p.x) < (size.x + grow.x) / 2 && Math.Abs(point.y - p.y) < (size.y + grow.y) / 2;
 		}
 
 		static void physics()
@@ -209,8 +217,7 @@ namespace UnityEngine
 			{
 				foreach(BoxCollider2D b in boxes)
 				{
-					Vector3 scale = b.transform.localScale;
-					if(b.gameObject == a.gameObject || !holds(a, b.transform.position, new Vector2(b.size.x * Math.Abs(scale.x), b.size.y * Math.Abs(scale.y)))) continue;
+					if(b.gameObject == a.gameObject || !holds(a, b.transform.position, extent(b))) continue;
 					var pair = a.id < b.id ? (a, b) : (b, a);
 					if(now.Add(pair) && !touching.Contains(pair)) entered.Add(pair);
 				}
@@ -218,13 +225,12 @@ namespace UnityEngine
 			touching = now;
 			foreach((BoxCollider2D a, BoxCollider2D b) in entered)
 			{
-				foreach(MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToArray())
+				foreach((BoxCollider2D self, BoxCollider2D other) in new[] { (a, b), (b, a) })
 				{
-					if(!a.destroyed && !b.destroyed) send(m, "OnTriggerEnter2D", b);
-				}
-				foreach(MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToArray())
-				{
-					if(!a.destroyed && !b.destroyed) send(m, "OnTriggerEnter2D", a);
+					foreach(MonoBehaviour m in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
+					{
+						if(!a.destroyed && !b.destroyed) send(m, "OnTriggerEnter2D", other);
+					}
 				}
 			}
 		}
