@@ -48,9 +48,11 @@ public class MenuTests : Play
 		until(() => { if(first != null) y = Scenes.onScreen(first.transform.position).y; return first == null; });
 		Assert.True(y > Screen.height);
 		int[] counts = Enumerable.Range(0, 60).Select(i => { run("wait 1"); return tagged("Block").Length; }).ToArray();
-		int burst = System.Array.FindIndex(counts, c => c > 100);
+		// The third animation drops a row of 5 every half second for 6 s: 60 blocks at most.
+		int burst = System.Array.FindIndex(counts, c => c >= 15);
 		int empty = System.Array.FindIndex(counts, burst + 1, c => c == 0);
 		Assert.True(burst >= 0 && empty > burst && counts.Skip(empty).Any(c => c > 0));
+		Assert.True(counts.Max() <= 60);
 	}
 
 	[Fact]

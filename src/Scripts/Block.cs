@@ -129,7 +129,7 @@ public class Block : MonoBehaviour
 		float scaleY = size / obj.transform.renderer.bounds.size.y;
 		obj.transform.localScale = new Vector3(scaleX, scaleY);
 
-		if(obj.GetComponent<BoxCollider2D>() != null) Destroy(obj.GetComponent<BoxCollider2D>());
+		if(obj.GetComponent<BoxCollider2D>() != null) DestroyImmediate(obj.GetComponent<BoxCollider2D>());
 		obj.AddComponent<BoxCollider2D>();
 	}
 

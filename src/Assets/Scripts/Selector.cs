@@ -12,13 +12,13 @@ public class Selector : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (spawn.isRunning ()) {
-			if (Input.touchCount == 1) {
+			if (Input.touchCount == 1 && Input.GetTouch (0).phase == TouchPhase.Began) {
 				GameObject select = getGameObjectFromPosition (Input.GetTouch (0).position);
 				if (select != null) {
 					selectTile (select);
 				}
 			}
-			if (Input.GetMouseButtonDown (0)) {
+			else if (Input.GetMouseButtonDown (0)) {
 				GameObject select = getGameObjectFromPosition(Input.mousePosition);
 				if (select != null) {
 					selectTile (select);

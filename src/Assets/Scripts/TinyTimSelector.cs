@@ -21,7 +21,7 @@ public class TinyTimSelector : MonoBehaviour {
 				}
 			}
 			
-			if(Input.GetMouseButtonDown(0))
+			else if(Input.GetMouseButtonDown(0))
 			{
 				tim.move(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 			}

@@ -8,13 +8,14 @@ public class Dialogue : MonoBehaviour {
 	private string displayedText = string.Empty;
 	public GUIStyle style;
 	private int height;
-	private int top_left_corner = Screen.height - Screen.height * 1 / 3;
+	private int top_left_corner;
 	private int stringIndex, typeIndex;
 
 	public int FONT_SIZE = 60;
 
 	// Use this for initialization
 	void Start () {
+		top_left_corner = Screen.height - Screen.height * 1 / 3;
 		height = Screen.height - top_left_corner;
 		style.fontSize = FONT_SIZE;
 	}

@@ -91,6 +91,7 @@ public class MainMenuBackground : MonoBehaviour {
                     temp.GetComponent<Block>().setBlockVelocity(4);
                     temp.GetComponent<Block>().setAnimate(true);
                 }
+                spawnTime = 1;
             }
             else if(animation3Runtime <= 0 && GameObject.FindGameObjectsWithTag("Block").Length <= 0)
             {
