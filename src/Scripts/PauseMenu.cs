@@ -10,7 +10,7 @@ public class PauseMenu : MonoBehaviour {
 	float centerY;
 	
 	Rect pauseButtonRect;
-	Rect resumRect;
+	Rect resumeRect;
 	Rect quitRect;
 	Rect pauseScreen;
 	
@@ -62,7 +62,7 @@ public class PauseMenu : MonoBehaviour {
 	{
 		pauseButtonRect = new Rect(Screen.width - iconWidth, 0.25f*iconHeight, iconWidth, iconWidth);
 		pauseScreen = new Rect (centerX - boxWidth/2, centerY - boxHeight/2, boxWidth, boxHeight);
-		resumRect = new Rect (centerX - buttonWidth/2, centerY - buttonHeight, buttonWidth, buttonHeight);
+		resumeRect = new Rect (centerX - buttonWidth/2, centerY - buttonHeight, buttonWidth, buttonHeight);
 		quitRect = new Rect (centerX - buttonWidth/2, centerY + buttonHeight, buttonWidth, buttonHeight);
 	}
 
@@ -80,7 +80,7 @@ public class PauseMenu : MonoBehaviour {
 			{
 				GUI.skin.box.fontSize = boxFontSize;
 				GUI.Box(pauseScreen, "Game Paused");
-				if(GUI.Button(resumRect, "Resume"))
+				if(GUI.Button(resumeRect, "Resume"))
 				{
 					showPauseMenu = !showPauseMenu;
 					spawn.setRunning(!showPauseMenu);

@@ -26,7 +26,7 @@ public class ScoreScreen : MonoBehaviour {
 	float colorTimer = 0.5f;
 	float colorTimerReset = 0.5f;
 	
-	Color c= Color.white;
+	Color labelColor= Color.white;
 	
 	// Use this for initialization
 	void Start () 
@@ -75,7 +75,7 @@ public class ScoreScreen : MonoBehaviour {
 			GUI.Box(boxRect, "Score: " + spawn.getScore());
 			if(newHighScore)
 			{
-				GUI.skin.label.normal.textColor = c;
+				GUI.skin.label.normal.textColor = labelColor;
 				GUI.skin.label.fontSize = labelFontSize;
 				GUI.Label(labelRect, "New High Score!");
 			}
@@ -99,12 +99,12 @@ public class ScoreScreen : MonoBehaviour {
 			colorTimer-=Time.deltaTime;
 			if(colorTimer <= 0)
 			{
-				if(c==Color.white)
+				if(labelColor==Color.white)
 				{
-					c=Color.red;
+					labelColor=Color.red;
 				}else
 				{
-					c=Color.white;
+					labelColor=Color.white;
 				}
 				
 				colorTimer = colorTimerReset;

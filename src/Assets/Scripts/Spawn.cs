@@ -75,12 +75,12 @@ public abstract class Spawn : MonoBehaviour
 	protected void defaultStarAbility(int type)
 	{
         
-        GameObject[] allB = GameObject.FindGameObjectsWithTag("Block");
+        GameObject[] blocks = GameObject.FindGameObjectsWithTag("Block");
 		//Freezes the enemy blocks to give the user criticial time to react to changing game mode
 		if (type == Star.FREEZE_TIME)
 		{
 			freezeTimer = freezeTimeReset;
-            foreach (GameObject g in allB)
+            foreach (GameObject g in blocks)
             {
                 g.GetComponent<Block>().setActive(false);
             }
@@ -90,7 +90,7 @@ public abstract class Spawn : MonoBehaviour
 		//Also helps user react to changing game modes
 		if (type == Star.NUKE_MAP)
 		{ 
-			foreach (GameObject g in allB)
+			foreach (GameObject g in blocks)
 			{
 				g.GetComponent<Block>().die();
 			}

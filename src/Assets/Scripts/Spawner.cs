@@ -6,17 +6,17 @@ public class Spawner : MonoBehaviour {
 	public float respawnCoolDownReset = 1f;
 	private float respawnCoolDown;
 	private bool onCoolDown;
-	Spawn spaw;
+	Spawn game;
 	// Use this for initialization
 	void Start () {
-		spaw = FindObjectOfType<Spawn>();
+		game = FindObjectOfType<Spawn>();
 		respawnCoolDown = respawnCoolDownReset;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if(spaw != null) {
-			if(spaw.isRunning()) {
+		if(game != null) {
+			if(game.isRunning()) {
 
 				if (onCoolDown && respawnCoolDown <= 0) {
 					respawnCoolDown = respawnCoolDownReset;
