@@ -20,7 +20,7 @@ public class EscortBlock : Block
 
 	public void setDirection(int dir)
 	{
-		velocity = UnityEngine.Random.Range(minVelocity,maxVelocity);
+		velocity = Random.Range(minVelocity,maxVelocity);
 
 		if(dir == EscortMode.DIRECTION_LEFT)
 			direction = LEFT;
